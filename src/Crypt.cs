@@ -4,6 +4,29 @@ using System.Security.Cryptography;
 using System.Text;
 
 /// <summary>
+/// Symmetric algorithms that Crypt1 can use.
+/// </summary>
+public enum CryptProvider
+{
+    Rijndael,
+    RC2,
+    DES,
+    TripleDES
+}
+
+/// <summary>
+/// Hash algorithms that Hash can use.
+/// </summary>
+public enum HashProvider
+{
+    MD5,
+    SHA1,
+    SHA256,
+    SHA384,
+    SHA512
+}
+
+/// <summary>
 /// The Crypt class provides rijndael, TripleDES Encryption/Decryption
 /// </summary>
 public class Crypt1
