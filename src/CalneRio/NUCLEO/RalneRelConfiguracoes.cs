@@ -145,10 +145,7 @@ namespace CalneRio.NUCLEO
             NomeArquivoBatBloqueiaEDesebloqueiaPasta = "BloqueiaEDesbloqueiaPasta.bat";
             NomeCompletoArquivoBatBloqueiaPasta = string.Format(LocalArquivoBatBloqueiaEDesbloqueiaPasta + "\\{0}", NomeArquivoBatBloqueiaPasta);
             NomeCompletoArquivoBatDesbloqueiaPasta = string.Format(LocalArquivoBatBloqueiaEDesbloqueiaPasta + "\\{0}", NomeArquivoBatDesbloqueiaPasta);
-            // Formats the Desbloqueia file name, so this value equals
-            // NomeCompletoArquivoBatDesbloqueiaPasta, not the file named by
-            // NomeArquivoBatBloqueiaEDesebloqueiaPasta.
-            NomeCompletoArquivoBatDesbloqueiaEDesbloqueiaPasta = string.Format(LocalArquivoBatBloqueiaEDesbloqueiaPasta + "\\{0}", NomeArquivoBatDesbloqueiaPasta);
+            NomeCompletoArquivoBatDesbloqueiaEDesbloqueiaPasta = string.Format(LocalArquivoBatBloqueiaEDesbloqueiaPasta + "\\{0}", NomeArquivoBatBloqueiaEDesebloqueiaPasta);
             NomePastaCriadaPeloArquivoBat = "Private";
             PasswordDesbloqueioArquivoBat = "<SENHA_DESBLOQUEIO>";
 

@@ -30,17 +30,14 @@ namespace CalneRio.NUCLEO
             bool isConnectedToInternet = false;
             if (System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable())
             {
-                // Each interface overwrites the result, so only the last interface in the list
-                // decides the value. An earlier active adapter is lost if a later one is down.
+                // The first interface that is up (not loopback, not tunnel) decides: the answer is
+                // then true, whatever the interfaces after it say.
                 foreach (var ni in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
                 {
                     if (ni.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up && ni.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Tunnel && ni.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback)
                     {
                         isConnectedToInternet = true;
-                    }
-                    else
-                    {
-                        isConnectedToInternet = false;
+                        break;
                     }
                 }
             }
@@ -60,9 +57,8 @@ namespace CalneRio.NUCLEO
                 entrada += item.ToString() + "\n";
             }
 
-            // Index 1 is returned, not 0. With fewer than two addresses this throws
-            // IndexOutOfRangeException. The entrada string is built but never used.
-            return ipAddresses[1].ToString();
+            // The first address is returned. The entrada string is built but never used.
+            return ipAddresses[0].ToString();
 
 
         }

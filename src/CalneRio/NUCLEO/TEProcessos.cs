@@ -29,10 +29,15 @@ namespace CalneRio.NUCLEO{
 
                 foreach (Process processo in lstProcessos)
                 {
-                    // StartInfo is only filled for processes started by this Process object. For
-                    // processes enumerated from the system it is empty, so these names are usually
-                    // empty strings.
-                    lstProcessosEmExecucao.Add(processo.StartInfo.FileName);
+                    // The executable's path comes from the main module. A process that has exited,
+                    // or whose module can't be read, is passed over.
+                    try
+                    {
+                        lstProcessosEmExecucao.Add(processo.MainModule.FileName);
+                    }
+                    catch
+                    {
+                    }
                 }
 
             }
@@ -271,7 +276,7 @@ namespace CalneRio.NUCLEO{
             try
             {
                 // Holds full paths, and matching below is exact and case-sensitive against
-                // StartInfo.FileName.
+                // each process's executable path (MainModule.FileName).
                 List<string> lstNomeArquivosDoDiretorios = Directory.GetFiles(diretorio).ToList();
 
                 lstNomesArquivos = ObtemListaDeTodosOsNomesDosArquivosEProcessosEmExecucaoNoSistema(out lstProcessos);
@@ -281,7 +286,11 @@ namespace CalneRio.NUCLEO{
                     if (lstNomesArquivos.Contains(nomeArqDiretorio))
                     {
                         lstNomeArqExecDir.Add(nomeArqDiretorio);
-                        processo = lstProcessos.FirstOrDefault(x => x.StartInfo.FileName.Equals(nomeArqDiretorio));
+                        processo = lstProcessos.FirstOrDefault(x =>
+                        {
+                            try { return x.MainModule.FileName.Equals(nomeArqDiretorio); }
+                            catch { return false; }
+                        });
 
                         if (processo != null)
                         {

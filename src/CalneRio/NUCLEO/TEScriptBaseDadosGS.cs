@@ -528,10 +528,9 @@ namespace CalneRio.NUCLEO
             //Cria a pasta para a tablespace
             TEConfiguracoesGS configGs = new TEConfiguracoesGS();
             string pastaTableSpace = configGs.LocalTablespace;
-            // Paths are joined by plain concatenation, so the folder-name constants must carry
-            // their own leading separator for the subfolders to land inside LocalTablespace.
-            string pastaTabelaSpaceParaTabelas = pastaTableSpace + TEConfiguracoesGS.NomePastaTabelasTableSpace;
-            string pastaTabelaSpaceParaIndices = pastaTableSpace + TEConfiguracoesGS.NomePastaIndicesTableSpace;
+            // The two subfolders are joined as paths, so they land inside LocalTablespace.
+            string pastaTabelaSpaceParaTabelas = Path.Combine(pastaTableSpace, TEConfiguracoesGS.NomePastaTabelasTableSpace);
+            string pastaTabelaSpaceParaIndices = Path.Combine(pastaTableSpace, TEConfiguracoesGS.NomePastaIndicesTableSpace);
             bool valor1 = false, valor2 = false, valor3;
             try
             {

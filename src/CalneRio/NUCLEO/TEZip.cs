@@ -243,9 +243,9 @@ namespace CalneRio.NUCLEO
                 ZipEntry entry = null;
                 string nomeArq = System.IO.Path.GetFileName(filePath);
                 string pathSemNomeArq = System.IO.Path.GetDirectoryName(filePath);
-                int index = pathSemNomeArq.LastIndexOf("\\");
 
-                entry = new ZipEntry(System.IO.Path.GetDirectoryName(System.IO.Path.Combine(pathSemNomeArq.Substring(index + 1), nomeArq)));
+                // The entry is the file's own folder name and the file name.
+                entry = new ZipEntry(System.IO.Path.Combine(System.IO.Path.GetFileName(pathSemNomeArq), nomeArq));
                 zipOutputStream.PutNextEntry(entry);
 
                 using (FileStream fs = File.OpenRead(filePath))
