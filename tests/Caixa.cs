@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Fecha a MessageBox que a ação abrir e devolve o seu texto (null se nenhuma abriu).
+/// </summary>
+static class Caixa
+{
+    public static string Fecha(Action acao)
+    {
+        string texto = null;
+        bool terminou = false;
+        var vigia = new Thread(() =>
+        {
+            while (!terminou && texto == null)
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    var campo = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (campo != null && f.Visible)
+                    {
+                        texto = (string)campo.GetValue(f);
+                        f.BeginInvoke(new Action(f.Close));
+                    }
+                }
+                Thread.Sleep(50);
+            }
+        }) { IsBackground = true };
+        vigia.Start();
+        try
+        {
+            acao();
+        }
+        finally
+        {
+            terminou = true;
+            vigia.Join();
+        }
+        return texto;
+    }
+
+    public static string PastaTemp()
+    {
+        string pasta = Path.Combine(Path.GetTempPath(), "nucleo_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(pasta);
+        return pasta;
+    }
+
+    /// <summary>Pasta com a.txt e sub/b.txt.</summary>
+    public static string PastaComArquivos()
+    {
+        string pasta = PastaTemp();
+        File.WriteAllText(Path.Combine(pasta, "a.txt"), "conteudo a");
+        Directory.CreateDirectory(Path.Combine(pasta, "sub"));
+        File.WriteAllText(Path.Combine(pasta, "sub", "b.txt"), "conteudo b");
+        return pasta;
+    }
+}

@@ -1,0 +1,24 @@
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using CalneRio.NUCLEO;
+using Xunit;
+
+public class InternetTests
+{
+    static bool AlgumaInterfaceAtiva()
+    {
+        return NetworkInterface.GetAllNetworkInterfaces().Any(ni => ni.OperationalStatus == OperationalStatus.Up
+            && ni.NetworkInterfaceType != NetworkInterfaceType.Loopback && ni.NetworkInterfaceType != NetworkInterfaceType.Tunnel);
+    }
+
+    [Fact]
+    public void EstadoDaRedeEnderecoEMac()
+    {
+        Assert.Equal(AlgumaInterfaceAtiva(), TEInternet.EstaConectado2());
+        Assert.Equal(Dns.GetHostAddresses(Dns.GetHostName())[0].ToString(), TEInternet.ObtemIp());
+        string mac = TEInternet.ObtemMacAdress();
+        Assert.Contains(mac, NetworkInterface.GetAllNetworkInterfaces().Select(ni => ni.GetPhysicalAddress().ToString()));
+        Assert.Equal(12, mac.Length);
+    }
+}
