@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -20,5 +21,20 @@ public class InternetTests
         string mac = TEInternet.ObtemMacAdress();
         Assert.Contains(mac, NetworkInterface.GetAllNetworkInterfaces().Select(ni => ni.GetPhysicalAddress().ToString()));
         Assert.Equal(12, mac.Length);
+    }
+
+    [Fact]
+    public void ConexaoPelaWininetEHoraDeSaoPaulo()
+    {
+        bool algumaAtiva = NetworkInterface.GetAllNetworkInterfaces().Any(ni => ni.OperationalStatus == OperationalStatus.Up
+            && ni.NetworkInterfaceType != NetworkInterfaceType.Loopback);
+        Assert.Equal(algumaAtiva, TEInternet.EstaConectado());
+
+        DateTime antes = DateTime.UtcNow;
+        DateTime data = TEInternet.ObterDataDaInternet();
+        DateTime depois = DateTime.UtcNow;
+        TimeSpan fuso = TimeZoneInfo.FindSystemTimeZoneById("E. South America Standard Time").GetUtcOffset(antes);
+        Assert.Equal(TimeSpan.FromHours(-3), fuso);
+        Assert.InRange(data, antes + fuso, depois + fuso);
     }
 }
