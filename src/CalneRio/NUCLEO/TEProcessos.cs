@@ -336,7 +336,11 @@ namespace CalneRio.NUCLEO{
                 {
                     foreach (var processo in lstProcessos)
                     {
-                        TEProcessos.StopProgram(processo.Id);
+                        // A service's process has already ended with its service above.
+                        if (!processo.HasExited)
+                        {
+                            TEProcessos.StopProgram(processo.Id);
+                        }
                     }
 
                 }

@@ -141,10 +141,10 @@ namespace CalneRio.NUCLEO
                 }
                 else
                 {
-                    // When the service was already stopped it is started without waiting, so the
-                    // Running check below usually sees StartPending and returns false even though
-                    // the start succeeded.
+                    // When the service was already stopped it is started, and waited on like the
+                    // branch above, so the Running check below sees the started service.
                     service.Start();
+                    service.WaitForStatus(ServiceControllerStatus.Running, timeout);
                 }
 
                 // Status here is the value from the last Refresh or WaitForStatus. The result is
