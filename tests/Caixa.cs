@@ -53,6 +53,19 @@ static class Caixa
         return pasta;
     }
 
+    /// <summary>
+    /// Copia o programa espera, com um nome único, para uma pasta nova e a torna a pasta atual: o Mono
+    /// acha o nome do programa na pasta atual, e não em WorkingDirectory como o Windows.
+    /// </summary>
+    public static string ProgramaNumaPasta()
+    {
+        string pasta = PastaTemp();
+        string programa = Path.Combine(pasta, "esp" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "espera"), programa);
+        Environment.CurrentDirectory = pasta;
+        return programa;
+    }
+
     /// <summary>Pasta com a.txt e sub/b.txt.</summary>
     public static string PastaComArquivos()
     {
