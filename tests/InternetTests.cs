@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -17,6 +18,17 @@ public class InternetTests
     public void EstadoDaRedeEnderecoEMac()
     {
         Assert.Equal(AlgumaInterfaceAtiva(), TEInternet.EstaConectado2());
+        // Uma interface desligada depois das outras não muda a resposta.
+        Process.Start(new ProcessStartInfo("ip", "link add nucv0 type veth peer name nucv1") { UseShellExecute = false }).WaitForExit();
+        try
+        {
+            Assert.Equal("Down", NetworkInterface.GetAllNetworkInterfaces().Last().OperationalStatus.ToString());
+            Assert.Equal(AlgumaInterfaceAtiva(), TEInternet.EstaConectado2());
+        }
+        finally
+        {
+            Process.Start(new ProcessStartInfo("ip", "link del nucv0") { UseShellExecute = false }).WaitForExit();
+        }
         Assert.Equal(Dns.GetHostAddresses(Dns.GetHostName())[0].ToString(), TEInternet.ObtemIp());
         string mac = TEInternet.ObtemMacAdress();
         Assert.Contains(mac, NetworkInterface.GetAllNetworkInterfaces().Select(ni => ni.GetPhysicalAddress().ToString()));
