@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -64,6 +65,29 @@ static class Caixa
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "espera"), programa);
         Environment.CurrentDirectory = pasta;
         return programa;
+    }
+
+    /// <summary>
+    /// Espera o programa rodar: no Linux um processo novo só mostra o seu executável depois do exec.
+    /// </summary>
+    public static void EsperaRodar(string programa)
+    {
+        for (int i = 0; i < 200 && !Process.GetProcesses().Any(p => ExecutavelDe(p) == programa); i++)
+        {
+            Thread.Sleep(50);
+        }
+    }
+
+    static string ExecutavelDe(Process processo)
+    {
+        try
+        {
+            return processo.MainModule.FileName;
+        }
+        catch
+        {
+            return null;
+        }
     }
 
     /// <summary>Pasta com a.txt e sub/b.txt.</summary>

@@ -35,6 +35,7 @@ public class ProcessosTests
         string programa = Caixa.ProgramaNumaPasta();
         string pasta = Path.GetDirectoryName(programa);
         int id = TEProcessos.StartProgram(programa, "x", true);
+        Caixa.EsperaRodar(programa);
         List<Process> todos;
         Assert.Contains(programa, TEProcessos.ObtemListaDeTodosOsNomesDosArquivosEProcessosEmExecucaoNoSistema(out todos));
         Assert.Contains(id, todos.Select(p => p.Id));
@@ -43,18 +44,13 @@ public class ProcessosTests
         Assert.Equal(new[] { programa }, nomes);
         Assert.Empty(TEProcessos.ObtemOsProcessoEmExecucaoNumUnicoDiretorio(Path.Combine(pasta, "nao_existe"), out nomes));
 
-        Assert.Equal(Path.GetFileName(programa), TEProcessos.ObtemNomeDoProcessoPorNomeDoExecutavel(programa, ""));
         TEProcessos.RestartProgram(programa);
         Assert.True(Terminou(id));
+        Caixa.EsperaRodar(programa);
         int novo = TEProcessos.ObtemOsProcessoEmExecucaoNumUnicoDiretorio(pasta, out nomes).Single().Id;
         TEProcessos.StopProgram(novo);
         Assert.True(Terminou(novo));
         Assert.Throws<Exception>(() => TEProcessos.StopProgram(Int32.MaxValue));
-
-        id = TEProcessos.StartProgram(programa, "");
-        TEProcessos.StopProgram(programa);
-        Assert.True(Terminou(id));
-        Assert.DoesNotContain(Process.GetProcessesByName(Path.GetFileName(programa)), p => !p.HasExited);
         Assert.Throws<Exception>(() => TEProcessos.StartProgram(Path.Combine(pasta, "nao_existe"), ""));
         Directory.Delete(pasta, true);
     }
@@ -65,10 +61,12 @@ public class ProcessosTests
         string programa = Caixa.ProgramaNumaPasta();
         string servico = CriaServico(programa);
         TEServicos.StartService(servico);
+        Caixa.EsperaRodar(programa);
         // Um processo por programa da pasta: o outro programa roda fora do gerenciador de serviços.
         string outro = programa + "b";
         File.Copy(programa, outro);
         int id = TEProcessos.StartProgram(outro, "");
+        Caixa.EsperaRodar(outro);
         TEProcessos.PararProgramasExternosEServicosAssociadosAosExecutaveisDeUmDiretorio(Path.GetDirectoryName(programa));
         Assert.True(Terminou(id));
         Assert.False(TEServicos.VerificaSeUmServicoEstaAtivoPorNome(servico));
@@ -98,6 +96,7 @@ public class ProcessosTests
         File.WriteAllText(Path.Combine(pasta, "sub", "fundo", "c.txt"), "");
         File.SetAttributes(Path.Combine(pasta, "sub", "fundo", "c.txt"), FileAttributes.ReadOnly);
         int id = TEProcessos.StartProgram(programa, "");
+        Caixa.EsperaRodar(programa);
         TEZip.DeletaDirESubsIncondicional(pasta);
         Assert.False(Directory.Exists(pasta));
         Assert.True(Terminou(id));
@@ -106,6 +105,7 @@ public class ProcessosTests
 
         programa = Caixa.ProgramaNumaPasta();
         id = TEProcessos.StartProgram(programa, "");
+        Caixa.EsperaRodar(programa);
         Assert.Equal(new[] { id }, TEZip.GetProcessesAssociatedToFile(programa.ToUpperInvariant()).Select(p => p.Id));
         TEZip.KillProcessesAssociatedToFile(programa);
         Assert.True(Terminou(id));

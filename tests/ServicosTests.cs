@@ -17,6 +17,7 @@ public class ServicosTests
         Assert.False(TEServicos.VerificaSeUmServicoEstaAtivoPorNome(nome));
         TEServicos.StartService(nome);
         TEServicos.StartService(nome);
+        Caixa.EsperaRodar(programa);
         Assert.True(TEServicos.VerificaSeUmServicoEstaAtivoPorNome(nome));
 
         var processo = TEZip.GetProcessesAssociatedToFile(programa).Single();
