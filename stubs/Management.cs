@@ -174,11 +174,12 @@ namespace System.Management
             List<IDictionary<string, object>> lista;
             if (classe.Equals("Win32_Service", StringComparison.OrdinalIgnoreCase))
             {
-                lista = ServiceController.GetServices().Where(s => s.IdDoProcesso() > 0)
-                    .Select(s => (IDictionary<string, object>)new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+                lista = ServiceController.GetServices()
+                    .Select(s => new { Nome = s.ServiceName, Id = s.IdDoProcesso() }).Where(s => s.Id > 0)
+                    .Select(s => (IDictionary<string, object>)new Dictionary<string, object>
                     {
-                        { "Name", s.ServiceName },
-                        { "ProcessId", (UInt32)s.IdDoProcesso() }
+                        { "Name", s.Nome },
+                        { "ProcessId", (UInt32)s.Id }
                     }).ToList();
             }
             else

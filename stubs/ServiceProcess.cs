@@ -165,19 +165,12 @@ namespace System.ServiceProcess
         /// <summary>Removes the service's entry.</summary>
         public void Uninstall(IDictionary savedState)
         {
-            string entrada = ArquivoDoServicoInstalado();
-            if (entrada == null)
+            string entrada = ServiceController.ArquivoDoServico(new ServiceController(ServiceName).ServiceName);
+            if (!File.Exists(entrada))
             {
                 throw new InvalidOperationException("The specified service does not exist as an installed service.");
             }
             File.Delete(entrada);
-        }
-
-        private string ArquivoDoServicoInstalado()
-        {
-            string nome = new ServiceController(ServiceName).ServiceName;
-            string entrada = ServiceController.ArquivoDoServico(nome);
-            return File.Exists(entrada) ? entrada : null;
         }
     }
 }

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using CalneRio.NUCLEO;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -72,21 +74,10 @@ static class Caixa
     /// </summary>
     public static void EsperaRodar(string programa)
     {
-        for (int i = 0; i < 200 && !Process.GetProcesses().Any(p => ExecutavelDe(p) == programa); i++)
+        List<Process> processos;
+        for (int i = 0; i < 200 && !TEProcessos.ObtemListaDeTodosOsNomesDosArquivosEProcessosEmExecucaoNoSistema(out processos).Contains(programa); i++)
         {
             Thread.Sleep(50);
-        }
-    }
-
-    static string ExecutavelDe(Process processo)
-    {
-        try
-        {
-            return processo.MainModule.FileName;
-        }
-        catch
-        {
-            return null;
         }
     }
 
