@@ -110,11 +110,13 @@ public class ZipTests
         using (var zf = new ZipFile(teste))
             Assert.Equal(new[] { "a.txt", "sub/b.txt" }, zf.Cast<ZipEntry>().Select(e => e.Name));
 
-        // Tudo sem extensão vira uma entrada vazia com o caminho inteiro.
+        // Tudo sem extensão vira uma entrada de pasta com o caminho relativo.
         string criado = Path.Combine(destino, "c.zip");
         Assert.Equal("Acabou", Caixa.Fecha(() => TEZip.CriaEAdicionaAraquivoCompactadoZip(origem, criado)));
         using (var zf = new ZipFile(criado))
-            Assert.Equal(new[] { "a.txt", Path.Combine(origem, "sub"), "sub/b.txt" }, zf.Cast<ZipEntry>().Select(e => e.Name));
+            Assert.Equal(new[] { "a.txt", "sub/", "sub/b.txt" }, zf.Cast<ZipEntry>().Select(e => e.Name));
+        Assert.True(TEZip.DescompactaZip(criado, Path.Combine(destino, "c")));
+        ConfereArquivos(Path.Combine(destino, "c"));
         Assert.Equal("Não foi possível criar o arquivo zip nem adicionar arquivos a ele.",
             Caixa.Fecha(() => TEZip.CriaEAdicionaAraquivoCompactadoZip(origem, Path.Combine(destino, "nao", "c.zip"))));
         Directory.Delete(origem, true);

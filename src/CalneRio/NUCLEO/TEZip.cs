@@ -439,11 +439,10 @@ namespace CalneRio.NUCLEO
                     {
                         string nomeArq = lstArqEDiretorioACompactar[i].Substring((int)caminhoACompactar.Length + 1);
 
-                        // Anything without an extension is treated as a folder. A file with no
-                        // extension becomes an empty entry, and that entry is named with the full
-                        // absolute path.
+                        // Anything without an extension is treated as a folder: a folder entry
+                        // named by its path relative to the root, ending with a separator.
                         if(String.IsNullOrEmpty(System.IO.Path.GetExtension(nomeArq)))
-                            archive.CreateEntry(lstArqEDiretorioACompactar[i]);
+                            archive.CreateEntry(nomeArq + System.IO.Path.DirectorySeparatorChar);
                         else
                         {
                             System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(archive,
