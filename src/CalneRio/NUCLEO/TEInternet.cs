@@ -99,11 +99,10 @@ namespace CalneRio.NUCLEO
             {
                 string WindowsTimeZoneID = "E. South America Standard Time";
 
-                TimeZoneInfo SaoPauloTimeZone = null;
+                TimeZoneInfo SaoPauloTimeZone = TimeZoneInfo.Utc;
 
-                // When both checks fail the time zone stays null. ConvertTimeFromUtc then uses the
-                // UTC time unchanged, so offline the result is UTC, not a time fetched from the
-                // network.
+                // When both checks fail the time zone stays UTC, so offline the result is the UTC
+                // time unchanged, not a time fetched from the network.
                 if (TEInternet.EstaConectado() || TEInternet.EstaConectado2())
                 {
                     SaoPauloTimeZone = TimeZoneInfo.FindSystemTimeZoneById(WindowsTimeZoneID);
