@@ -20,6 +20,8 @@ class Program
         string zip = Path.Combine(Path.GetTempPath(), "exemplo_nucleo.zip");
         string saida = Path.Combine(Path.GetTempPath(), "exemplo_nucleo_saida");
         TEZip.CompressDirectory(pasta, zip, "segredo");
+        if (Directory.Exists(saida))
+            Directory.Delete(saida, true);
         TEZip.Decompress(zip, saida, "segredo");
         Console.WriteLine("Compactado em " + zip + " e descompactado em " + saida);
 
