@@ -40,6 +40,39 @@ public class PostgreSQLTests
     }
 
     [Fact]
+    public void ScriptsDasTabelasRodamEmOrdemNumaBaseNova()
+    {
+        string nome = "b_" + Guid.NewGuid().ToString("N");
+        string conexaoBase = Conexao + "Database=" + nome + ";Pooling=false;";
+        TEScriptBaseDadosGS.ExecuteQuery(Conexao, "CREATE DATABASE " + nome);
+        TEScriptBaseDadosGS.ExecuteQuery(Conexao, "CREATE ROLE " + nome);
+        try
+        {
+            var script = new TEScriptBaseDadosGS();
+            // Um comando que falha mostra a MessageBox e chega aqui como exceção.
+            Caixa.Fecha(() =>
+            {
+                foreach (string sql in new[] { script.CmdCriaTabela_01_SISTEMA("", "", ""), script.CmdCriaTabela_02_USUARIO_SISTEMA(),
+                    script.CmdCriaTabela_03_ITEM_CRIPTOGRAFADO(), script.CmdCriaTabela_04_ITEM_RECUPERACAO(), script.CmdCriaTabela_05_USUARIO(),
+                    script.CmdCriaTabela_06_SENHA(), script.CmdCriaTabela_07_LISTA_INICIO_INTERVALOS(),
+                    script.CmdConcedeCRUDNasTabelasDoEsquemaDaBaseDeDados("public", nome) })
+                    TEScriptBaseDadosGS.ExecuteQuery(conexaoBase, sql);
+            });
+            Func<string, long> existe = tabela => TEScriptBaseDadosGS.ExecuteQueryForCount(conexaoBase,
+                "SELECT COUNT(*) FROM (" + TEScriptBaseDadosGS.CmdExisteTabela(tabela, "public").TrimEnd(';') + ") t");
+            Assert.Equal(1, existe("usuario_sistema"));
+            Assert.Equal(0, existe("nao_existe"));
+            Assert.Equal(7, TEScriptBaseDadosGS.ExecuteQueryForCount(conexaoBase,
+                "SELECT COUNT(*) FROM information_schema.role_table_grants WHERE grantee = '" + nome + "' AND privilege_type = 'DELETE'"));
+        }
+        finally
+        {
+            TEScriptBaseDadosGS.ExecuteQuery(Conexao, "DROP DATABASE " + nome);
+            TEScriptBaseDadosGS.ExecuteQuery(Conexao, "DROP ROLE " + nome);
+        }
+    }
+
+    [Fact]
     public void InstalacaoLocalDoPostgreSQL()
     {
         string pasta = Caixa.PastaTemp();

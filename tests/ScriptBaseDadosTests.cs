@@ -6,7 +6,7 @@ public class ScriptBaseDadosTests
     [Fact]
     public void ComandosSqlEscapamApenasOsLiterais()
     {
-        Assert.Equal("select 'd''agua' from information_schema.tables where table_schema = 'public';",
+        Assert.Equal("select 'd''agua' from information_schema.tables where table_schema = 'public' and table_name = 'd''agua';",
             TEScriptBaseDadosGS.CmdExisteTabela("d'agua", "public"));
         Assert.Equal("SELECT COUNT(*) from pg_tableSpace where spcname = 'tb''s' and  pg_tablespace_location(oid) = 'C:\\x''y';",
             TEScriptBaseDadosGS.CmdExisteTablespaceComSuperUsuario("tb's", "C:\\x'y"));
@@ -20,10 +20,10 @@ public class ScriptBaseDadosTests
         Assert.Equal("CREATE ROLE r INHERIT NOLOGIN NOSUPERUSER;", script.CmdCriaRole("r"));
         Assert.Equal("CREATE USER u WITH LOGIN NOSUPERUSER PASSWORD 'p''w' INHERIT IN ROLE r;", script.CmdCriaUsuarioRole("u", "p'w", "r"));
         Assert.Equal("GRANT USAGE ON SCHEMA GS TO r;", script.CmdConcedeVerOEsquemaDaBaseDeDados("GS", "r"));
-        Assert.Equal("GRANT SELECT,INSERT, UPDATE, DELETE  ON ALL TABLES IN GS public TO u;", script.CmdConcedeCRUDNasTabelasDoEsquemaDaBaseDeDados("GS", "u"));
+        Assert.Equal("GRANT SELECT,INSERT, UPDATE, DELETE  ON ALL TABLES IN SCHEMA GS TO u;", script.CmdConcedeCRUDNasTabelasDoEsquemaDaBaseDeDados("GS", "u"));
         Assert.Equal("GRANT EXECUTE ON FUNCTION f() TO r;", script.CmdConcedeExecutarFuncoesNasTabelasDoEsquemaDaBaseDeDados("f()", "r"));
         Assert.Contains("CREATE TABLE public.SISTEMA", script.CmdCriaTabela_01_SISTEMA("x", "y", "z"));
-        Assert.Contains("CREATE TABLE sc_usuario_tb_gs.senha", script.CmdCriaTabela_02_USUARIO_SISTEMA());
+        Assert.Contains("CREATE TABLE public.USUARIO_SISTEMA", script.CmdCriaTabela_02_USUARIO_SISTEMA());
         Assert.Contains("CREATE TABLE public.ITEM_CRIPTOGRAFADO", script.CmdCriaTabela_03_ITEM_CRIPTOGRAFADO());
         Assert.Contains("CREATE TABLE public.ITEM_RECUPERACAO", script.CmdCriaTabela_04_ITEM_RECUPERACAO());
         Assert.Contains("CREATE TABLE public.USUARIO", script.CmdCriaTabela_05_USUARIO());

@@ -21,7 +21,7 @@ namespace CalneRio.NUCLEO
         }
         public static string CmdExisteTabela(string nomeTabela, string nomeSchema)
         {
-            return String.Format("select '{0}' from information_schema.tables where table_schema = '{1}';", EscapaLiteral(nomeTabela), EscapaLiteral(nomeSchema));
+            return String.Format("select '{0}' from information_schema.tables where table_schema = '{1}' and table_name = '{0}';", EscapaLiteral(nomeTabela), EscapaLiteral(nomeSchema));
         }
         public static string CmdExisteTablespaceComSuperUsuario(string nomeTablespace, string local)
         {
@@ -66,7 +66,7 @@ namespace CalneRio.NUCLEO
         }
         public string CmdConcedeCRUDNasTabelasDoEsquemaDaBaseDeDados(string nomeDoEsquema, string nomeDoUsuario)
         {
-            return String.Format("GRANT SELECT,INSERT, UPDATE, DELETE  ON ALL TABLES IN {0} public TO {1};", nomeDoEsquema, nomeDoUsuario);
+            return String.Format("GRANT SELECT,INSERT, UPDATE, DELETE  ON ALL TABLES IN SCHEMA {0} TO {1};", nomeDoEsquema, nomeDoUsuario);
         }
         public string CmdConcedeExecutarFuncoesNasTabelasDoEsquemaDaBaseDeDados(string nomeDaFuncao, string nomeDaRole)
         {
@@ -104,7 +104,7 @@ namespace CalneRio.NUCLEO
             return @"
             -- Table: public.USUARIO_SISTEMA
             -- DROP TABLE public.USUARIO_SISTEMA;
-            CREATE TABLE sc_usuario_tb_gs.senha
+            CREATE TABLE public.USUARIO_SISTEMA
             (
                 id integer NOT NULL,
                 id_usuario integer NOT NULL,
@@ -115,23 +115,23 @@ namespace CalneRio.NUCLEO
                 data_alteracao character varying(16) COLLATE pg_catalog.default,
                 data_exclusao character varying(16) COLLATE pg_catalog.default,
                 situacao_registro character(1) COLLATE pg_catalog.default NOT NULL,
-                CONSTRAINT senha_pkey PRIMARY KEY(id)
-                    USING INDEX TABLESPACE ts_in_gs
+                CONSTRAINT usuario_sistema_pkey PRIMARY KEY(id)
+                    USING INDEX TABLESPACE pg_default
             )
 
-            TABLESPACE ts_tb_gs;
+            TABLESPACE pg_default;
 
-            ALTER TABLE sc_usuario_tb_gs.senha
-                OWNER to admin;
+            ALTER TABLE public.USUARIO_SISTEMA
+                OWNER to postgres;
            
-            --Index: senha_index
+            --Index: usuario_sistema_index
 
-            -- DROP INDEX sc_usuario_tb_gs.senha_index;
+            -- DROP INDEX public.usuario_sistema_index;
 
-            CREATE INDEX senha_index
-                ON sc_usuario_tb_gs.senha USING btree
+            CREATE INDEX usuario_sistema_index
+                ON public.USUARIO_SISTEMA USING btree
                 (id ASC NULLS LAST)
-                TABLESPACE ts_in_gs;";
+                TABLESPACE pg_default;";
         }
         
         public string CmdCriaTabela_03_ITEM_CRIPTOGRAFADO()
@@ -375,7 +375,7 @@ namespace CalneRio.NUCLEO
                     DesregistraServicoPostgreSQLComComandoPG_CTL();
                 }
 
-                argumento = string.Format("register -N \"{0}\" -U \"{1}\\{2}\" -D \"{3}\" -w",
+                argumento = string.Format("register -N \"{0}\" -U \"{1}\\{2}\" -D \"{3}\" -o \"-p {4}\" -w",
                    nomeDoServico, nomeDoDominio, nomeDoServicoWindow, nomeDiretorioData, porta);
 
                 TEProcessos.StartProgram(nomeComCaminhoDoExecutavelPGCTL, argumento, false);
@@ -664,9 +664,9 @@ namespace CalneRio.NUCLEO
             }
             catch (Exception )
             {
-                // Any exception from either step is reported as a failed unpack rather than
-                // propagated.
-                instalDescompacta = false;
+                // An exception from either step is not propagated: the step that threw keeps its
+                // initial false, and an unpack that succeeded is still reported as OK.
+                instalInicializaDiretorio = false;
             }
             msg += (instalDescompacta == true) ? "\n1 - DescompataArquivosPostegreSQL - OK" : "\n1 - DescompataArquivosPostegreSQL - ERRO!";
             msg += (instalInicializaDiretorio == true) ? "\n2 - InicializaEstruturaDaPastaDataComUsuarioPostgresSemSenhaPostgreSQL - OK" : "\n2 - InicializaEstruturaDaPastaDataComUsuarioPostgresSemSenhaPostgreSQL - ERRO!";
