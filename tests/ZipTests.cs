@@ -110,13 +110,20 @@ public class ZipTests
         using (var zf = new ZipFile(teste))
             Assert.Equal(new[] { "a.txt", "sub/b.txt" }, zf.Cast<ZipEntry>().Select(e => e.Name));
 
-        // Tudo sem extensão vira uma entrada de pasta com o caminho relativo.
+        // Cada pasta vira uma entrada de pasta com o caminho relativo; um arquivo sem extensão guarda o conteúdo.
+        File.WriteAllText(Path.Combine(origem, "LEIAME"), "sem extensao");
         string criado = Path.Combine(destino, "c.zip");
         Assert.Equal("Acabou", Caixa.Fecha(() => TEZip.CriaEAdicionaAraquivoCompactadoZip(origem, criado)));
         using (var zf = new ZipFile(criado))
-            Assert.Equal(new[] { "a.txt", "sub/", "sub/b.txt" }, zf.Cast<ZipEntry>().Select(e => e.Name));
+            Assert.Equal(new[] { "LEIAME", "a.txt", "sub/", "sub/b.txt" }, zf.Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n, System.StringComparer.Ordinal));
         Assert.True(TEZip.DescompactaZip(criado, Path.Combine(destino, "c")));
         ConfereArquivos(Path.Combine(destino, "c"));
+        Assert.Equal("sem extensao", File.ReadAllText(Path.Combine(destino, "c", "LEIAME")));
+        // A entrada de pasta só cria a pasta.
+        var barra = new ProgressBar();
+        Assert.Null(Caixa.Fecha(() => Assert.True(TEZip.DescompactarZipComSenha(criado, Path.Combine(destino, "s"), null, ref barra))));
+        ConfereArquivos(Path.Combine(destino, "s"));
+        Assert.Equal(4, barra.Value);
         Assert.Equal("Não foi possível criar o arquivo zip nem adicionar arquivos a ele.",
             Caixa.Fecha(() => TEZip.CriaEAdicionaAraquivoCompactadoZip(origem, Path.Combine(destino, "nao", "c.zip"))));
         Directory.Delete(origem, true);

@@ -181,12 +181,16 @@ namespace CalneRio.NUCLEO
 
                             byte[] buffer = new byte[4096];
 
-                            using (Stream zipStream = zf.GetInputStream(zipEntries))
+                            // A folder entry has nothing to write: its folder was created above.
+                            if (zipEntries.IsFile)
                             {
-
-                                using (Stream fsOutput = File.Create(endFileName))
+                                using (Stream zipStream = zf.GetInputStream(zipEntries))
                                 {
-                                    StreamUtils.Copy(zipStream, fsOutput, buffer);
+
+                                    using (Stream fsOutput = File.Create(endFileName))
+                                    {
+                                        StreamUtils.Copy(zipStream, fsOutput, buffer);
+                                    }
                                 }
                             }
 
@@ -416,7 +420,13 @@ namespace CalneRio.NUCLEO
             return
                 Process
                     .GetProcesses()
-                    .Where(x => !x.HasExited && x.Modules.Cast<ProcessModule>().ToList().Exists(y => y.FileName.ToLowerInvariant() == file.ToLowerInvariant()))
+                    .Where(x =>
+                    {
+                        // A process whose modules can't be read (another user's or the system's,
+                        // or one that has just exited) is passed over.
+                        try { return !x.HasExited && x.Modules.Cast<ProcessModule>().ToList().Exists(y => y.FileName.ToLowerInvariant() == file.ToLowerInvariant()); }
+                        catch { return false; }
+                    })
                     .ToList();
         }
 
@@ -425,9 +435,10 @@ namespace CalneRio.NUCLEO
             List<String> lstArqEDiretorioACompactar = new List<string>();
             ObtemArquivosDeUmDiretorioESubdiretorios(caminhoACompactar, ref lstArqEDiretorioACompactar);
 
+            FileStream fs = null;
             try
             {
-                var fs = new FileStream(caminhoSaidaArquivoZip, FileMode.Create);
+                fs = new FileStream(caminhoSaidaArquivoZip, FileMode.Create);
 
                 System.IO.Compression.ZipArchive archive = new System.IO.Compression.ZipArchive(fs, System.IO.Compression.ZipArchiveMode.Create);
 
@@ -439,9 +450,10 @@ namespace CalneRio.NUCLEO
                     {
                         string nomeArq = lstArqEDiretorioACompactar[i].Substring((int)caminhoACompactar.Length + 1);
 
-                        // Anything without an extension is treated as a folder: a folder entry
-                        // named by its path relative to the root, ending with a separator.
-                        if(String.IsNullOrEmpty(System.IO.Path.GetExtension(nomeArq)))
+                        // A folder becomes a folder entry named by its path relative to the root,
+                        // ending with a separator; a file, with or without an extension, an entry
+                        // with its content.
+                        if(Directory.Exists(lstArqEDiretorioACompactar[i]))
                             archive.CreateEntry(nomeArq + System.IO.Path.DirectorySeparatorChar);
                         else
                         {
@@ -458,6 +470,9 @@ namespace CalneRio.NUCLEO
             }
             catch (Exception ex)
             {
+                // The output file is released even when an entry could not be added.
+                if (fs != null)
+                    fs.Close();
                 MessageBox.Show("Não foi possível criar o arquivo zip nem adicionar arquivos a ele.");
             }
         }
