@@ -193,6 +193,8 @@ public class Crypt1
         cryptoStream.FlushFinalBlock();
 
         byte[] cryptoTextBytes = memStream.ToArray();
+        cryptoStream.Close();
+        encryptor.Dispose();
 
         string encodedString = Convert.ToBase64String(cryptoTextBytes, 0, cryptoTextBytes.GetLength(0));
 
@@ -214,8 +216,12 @@ public class Crypt1
         {
             MemoryStream _memStream = new MemoryStream(cryptoTextBytes, 0, cryptoTextBytes.Length);
             CryptoStream _cryptoStream = new CryptoStream(_memStream, decryptor, CryptoStreamMode.Read);
-            StreamReader _streamReader = new StreamReader(_cryptoStream);
-            return _streamReader.ReadToEnd();
+            // Disposing the reader closes the crypto stream and the memory stream under it.
+            using (decryptor)
+            using (StreamReader _streamReader = new StreamReader(_cryptoStream))
+            {
+                return _streamReader.ReadToEnd();
+            }
         }
         catch
         {

@@ -32,6 +32,9 @@ namespace CalneRio.NUCLEO
                 for (int I = 0; I < drives.Length; I++)
                 {
                     driversStr[I] = drives[I].Name;
+                    // A drive that is not ready, such as an empty optical drive, has no free space to read.
+                    if (!drives[I].IsReady)
+                        continue;
                     nomeDaUnidade = drives[I].Name;
                     TipoDaUnidade = drives[I].DriveType.ToString();
                     espacoLivreProvavel = (long)System.Math.Floor(drives[I].AvailableFreeSpace / System.Math.Pow(2, 20));
@@ -259,9 +262,10 @@ namespace CalneRio.NUCLEO
                 if (di.Exists)
                 {
                     DirectorySecurity ds = di.GetAccessControl();
+                    // Full control goes to the current user only, not to every user of the machine.
                     ds.AddAccessRule(
                         new FileSystemAccessRule(
-                        new SecurityIdentifier(WellKnownSidType.WorldSid, null),
+                        WindowsIdentity.GetCurrent().User,
                         FileSystemRights.FullControl,
                         InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit,
                         PropagationFlags.NoPropagateInherit,
@@ -350,7 +354,7 @@ namespace CalneRio.NUCLEO
 
             if (!String.IsNullOrEmpty(extensao))
             {
-                if (extensao.Equals(".exe"))
+                if (extensao.Equals(".exe", StringComparison.OrdinalIgnoreCase))
                 {
                     nomeArquivoSemExtensao = Path.GetFileNameWithoutExtension(nomeCompletoArquivo);
                 }
