@@ -42,7 +42,7 @@ public class ProcessosTests
         List<string> nomes;
         Assert.Equal(new[] { id }, TEProcessos.ObtemOsProcessoEmExecucaoNumUnicoDiretorio(pasta, out nomes).Select(p => p.Id));
         Assert.Equal(new[] { programa }, nomes);
-        Assert.Empty(TEProcessos.ObtemOsProcessoEmExecucaoNumUnicoDiretorio(Path.Combine(pasta, "nao_existe"), out nomes));
+        Assert.Throws<Exception>(() => TEProcessos.ObtemOsProcessoEmExecucaoNumUnicoDiretorio(Path.Combine(pasta, "nao_existe"), out nomes));
 
         TEProcessos.RestartProgram(programa);
         Assert.True(Terminou(id));
@@ -50,6 +50,12 @@ public class ProcessosTests
         int novo = TEProcessos.ObtemOsProcessoEmExecucaoNumUnicoDiretorio(pasta, out nomes).Single().Id;
         TEProcessos.StopProgram(novo);
         Assert.True(Terminou(novo));
+        // Parar pelo caminho não lança o programa: de outra pasta atual, onde ele não seria achado.
+        id = TEProcessos.StartProgram(programa, "");
+        Caixa.EsperaRodar(programa);
+        Environment.CurrentDirectory = Path.GetTempPath();
+        TEProcessos.StopProgram(programa);
+        Assert.True(Terminou(id));
         Assert.Throws<Exception>(() => TEProcessos.StopProgram(Int32.MaxValue));
         Assert.Throws<Exception>(() => TEProcessos.StartProgram(Path.Combine(pasta, "nao_existe"), ""));
         Directory.Delete(pasta, true);

@@ -96,9 +96,9 @@ namespace CalneRio.NUCLEO{
         {
             try
             {
-                // Getting the process name starts the executable once and kills it, so this stop
-                // has the side effect of a short launch.
-                string nomeDoProcesso = ObtemNomeDoProcessoPorNomeDoExecutavel(nomeComCaminhoArquivoExecutavel, "");
+                // The process name is the executable's file name without its extension, as in
+                // RestartProgram, so nothing is launched to learn it.
+                string nomeDoProcesso = System.IO.Path.GetFileNameWithoutExtension(nomeComCaminhoArquivoExecutavel);
 
                 Process[] processos2DEbug = Process.GetProcessesByName(nomeDoProcesso);
 
@@ -144,8 +144,9 @@ namespace CalneRio.NUCLEO{
 
                 Process pr = Process.GetProcessById(processId);
                 pr.Kill();
-                // Kill does not wait for the process to exit, so HasExited can still be false
-                // right after it.
+                // Kill does not wait for the process to exit, so it is waited on, up to 10 s,
+                // before HasExited is read.
+                pr.WaitForExit(10 * 1000);
                 todosOsProcessosNumUnicoDiretorioFinalizados = pr.HasExited;
 
             }
@@ -196,6 +197,9 @@ namespace CalneRio.NUCLEO{
                             {
                                 processo.Kill();
                             }
+                            // The new instance starts only after the old one has ended, or the
+                            // timeout, counted from the start of the restart, has run out.
+                            processo.WaitForExit(Math.Max(0, timeoutMilliseconds - (Environment.TickCount - startTime)));
 
                         }
 
@@ -244,7 +248,7 @@ namespace CalneRio.NUCLEO{
 
             try
             {
-                int processId = TEProcessos.StartProgram(nomeCompletoArquivoExecutavel, "");
+                int processId = TEProcessos.StartProgram(nomeCompletoArquivoExecutavel, argumentos);
                 Process processoIniciado = Process.GetProcessById(processId);
 
                 nomeProcesso = processoIniciado.ProcessName;
@@ -301,8 +305,10 @@ namespace CalneRio.NUCLEO{
                 }
 
             }
-            catch
+            catch (Exception e)
             {
+                // A folder that can't be listed is an error, not a folder where nothing runs.
+                throw new Exception("Erro! Classe: TEProcessos. Método: ObtemOsProcessoEmExecucaoNumUnicoDiretorio. " + e.Message);
             }
             return lstProcessosEmExecucao;
         }

@@ -62,9 +62,9 @@ namespace CalneRio.NUCLEO
             }
             finally
             {
+                // Close releases the handle whether the program has exited or never started.
                 if (proc != null)
-                    if (proc.PeakVirtualMemorySize64 > 0)
-                        proc.Close();
+                    proc.Close();
             }
 
             return retorno;
