@@ -1,6 +1,7 @@
-// Stand-in for the Windows service manager (System.ServiceProcess) under Mono on Linux; not
-// Microsoft's code. Built into the library in place of the framework's assembly when the build is
-// not on Windows, with only the members the library calls.
+// Stand-in for the Windows service manager (System.ServiceProcess, with the installer's
+// InstallContext from System.Configuration.Install) under Mono on Linux; not Microsoft's code. Built
+// into the library in place of the framework's assemblies when the build is not on Windows, with only
+// the members the library calls.
 // A service is an entry in the folder that the environment variable NUCLEO_SERVICOS names (by
 // default "nucleo_servicos" in the temp folder): the file "<name>.servico", whose first line is the
 // program that runs the service and whose second line, if any, holds its arguments. Start runs that
@@ -162,15 +163,30 @@ namespace System.ServiceProcess
     {
         public string ServiceName { get; set; }
 
-        /// <summary>Removes the service's entry.</summary>
+        public System.Configuration.Install.InstallContext Context { get; set; }
+
+        /// <summary>Removes the service's entry, logging through Context as an installer does.</summary>
         public void Uninstall(IDictionary savedState)
         {
+            Context.LogMessage("Removing service " + ServiceName + "...");
             string entrada = ServiceController.ArquivoDoServico(new ServiceController(ServiceName).ServiceName);
             if (!File.Exists(entrada))
             {
                 throw new InvalidOperationException("The specified service does not exist as an installed service.");
             }
             File.Delete(entrada);
+        }
+    }
+}
+
+namespace System.Configuration.Install
+{
+    /// <summary>An installer's context: here it only writes its log messages to the console.</summary>
+    public class InstallContext
+    {
+        public void LogMessage(string message)
+        {
+            Console.WriteLine(message);
         }
     }
 }

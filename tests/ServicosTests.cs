@@ -27,8 +27,9 @@ public class ServicosTests
         Assert.Null(TEServicos.ObtemNomeServicoPorIdProcesso(proprio));
         Assert.Null(TEServicos.ObtemListaDeTodosOsServicosAssociadosAUmProcessoPorId(proprio));
         Assert.Equal(new[] { nome }, TEServicos.ObtemAListaDeTodosOsServicosAtivosComOMesmoNome(nome).Select(s => s.ServiceName));
-        // O programa rodado fora do gerenciador de serviços não é um serviço.
-        Assert.Null(TEServicos.ObtemNomeServicoPorNomeArquivoExecutavel(programa, "", false));
+        // O serviço é achado pelo processo do seu programa, que continua rodando.
+        Assert.Equal(nome, TEServicos.ObtemNomeServicoPorNomeArquivoExecutavel(programa, "", false));
+        Assert.True(TEServicos.VerificaSeUmServicoEstaAtivoPorNome(nome));
 
         TEServicos.StopService(nome);
         Assert.False(TEServicos.VerificaSeUmServicoEstaAtivoPorNome(nome));
@@ -49,7 +50,7 @@ public class ServicosTests
         Assert.Throws<Exception>(() => TEServicos.StopService(nome));
         Assert.Throws<Exception>(() => TEServicos.RestartService(nome));
         Assert.Throws<Exception>(() => TEServicos.RemoveServico(nome));
-        Assert.Throws<Exception>(() => TEServicos.VerificaSeUmServicoEstaAtivoPorNome(nome));
+        Assert.False(TEServicos.VerificaSeUmServicoEstaAtivoPorNome(nome));
     }
 
     [Fact]

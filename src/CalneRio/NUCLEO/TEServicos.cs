@@ -167,6 +167,8 @@ namespace CalneRio.NUCLEO
             try
             {
                 serviceInstall.ServiceName = serviceName;
+                // The installer logs through its context, so it needs one before Uninstall.
+                serviceInstall.Context = new System.Configuration.Install.InstallContext();
                 // Uninstall with a null state removes the service registration through the
                 // installer. A service that is still running may stay in place until it stops, so
                 // stop it first.
@@ -241,11 +243,12 @@ namespace CalneRio.NUCLEO
             string nomeServico = null;
             try
             {
-                // Launches the executable and asks WMI straight away which service has that
-                // process id. A program that is only run as a normal process, not by the service
-                // manager, yields null.
-                processoId = TEProcessos.StartProgram(nomeCompletoExecutavel, argumentos, false);
-                nomeServico = ObtemNomeServicoPorIdProcesso(processoId);
+                // Asks WMI which service runs each running process of the executable; nothing is
+                // launched, since a program started here is never a service. Null when none is.
+                foreach (Process processo in Process.GetProcessesByName(System.IO.Path.GetFileNameWithoutExtension(nomeCompletoExecutavel)))
+                {
+                    nomeServico = nomeServico ?? ObtemNomeServicoPorIdProcesso(processo.Id);
+                }
             }
             catch(Exception ex)
             {
@@ -253,9 +256,8 @@ namespace CalneRio.NUCLEO
             }
             finally
             {
-                // Whatever happened above, the launched process is killed so the probe leaves
-                // nothing running. If StartProgram failed, processoId stays -1, GetProcessById
-                // throws, and the empty catch ignores it.
+                // Nothing is launched above, so processoId stays -1, GetProcessById throws, and the
+                // empty catch ignores it: no process is killed.
                 try
                 {
                     Process p = Process.GetProcessById(processoId);
@@ -375,10 +377,11 @@ namespace CalneRio.NUCLEO
             try
             {
                 sc = new ServiceController(nomeServico);
+                // A service that is not installed is not running.
                 return 
                 ServiceController.GetServices()
                 .FirstOrDefault(s => s.ServiceName.Equals(nomeServico, StringComparison.OrdinalIgnoreCase))
-                .Status.Equals(ServiceControllerStatus.Running) ? true : false;
+                ?.Status.Equals(ServiceControllerStatus.Running) == true ? true : false;
             }
             catch (Exception)
             {
