@@ -26,8 +26,8 @@ namespace Evmerio.Nucleo
                     release = (string)wmi["ReleaseDate"];
                     biosInfo.Add("Release Date: " + release);
 
-                    biosInfo.Add("\nBiosCharacteristics " + ((UInt16[])wmi["BiosCharacteristics"])?.ToString());
-                    biosInfo.Add("\nBIOSVersion: " + ((String[])wmi["BIOSVersion"])?.ToString());
+                    biosInfo.Add("\nBiosCharacteristics " + String.Join(", ", ((UInt16[])wmi["BiosCharacteristics"]) ?? new UInt16[0]));
+                    biosInfo.Add("\nBIOSVersion: " + String.Join(", ", ((String[])wmi["BIOSVersion"]) ?? new String[0]));
                     biosInfo.Add("\nBuildNumber: " + (string)wmi["BuildNumber"]);
                     biosInfo.Add("\nCaption: " + (string)wmi["Caption"]);
                     biosInfo.Add("\nCodeSet: " + (string)wmi["CodeSet"]);
@@ -37,7 +37,7 @@ namespace Evmerio.Nucleo
                     biosInfo.Add("\nInstallableLanguages: " + ((UInt16?)wmi["InstallableLanguages"]).ToString());
                     biosInfo.Add("\nInstallDate: " + ((DateTime?)wmi["InstallDate"]).ToString());
                     biosInfo.Add("\nLanguageEdition: " + (string)wmi["LanguageEdition"]);
-                    biosInfo.Add("\nListOfLanguages: " + ((String[])wmi["ListOfLanguages"])?.ToString());
+                    biosInfo.Add("\nListOfLanguages: " + String.Join(", ", ((String[])wmi["ListOfLanguages"]) ?? new String[0]));
                     biosInfo.Add("\nManufacturer: " + (string)wmi["Manufacturer"]);
                     biosInfo.Add("\nName: " + (string)wmi["Name"]);
                     biosInfo.Add("\nOtherTargetOS: " + (string)wmi["OtherTargetOS"]);
@@ -194,7 +194,7 @@ namespace Evmerio.Nucleo
         {
             string result = "";
 
-            string letras = "CDEFGHIJKLMZNOPQRSWUVXYZAB";
+            string letras = "CDEFGHIJKLMNOPQRSTUVWXYZAB";
 
             try
             {
