@@ -71,7 +71,7 @@ public class ZipTests
         TEZip.CompressDirectory(origem, zip, "senha");
         TEZip.Decompress(zip, destino, "senha");
         Assert.Equal("conteudo a", File.ReadAllText(Path.Combine(destino, Path.GetFileName(origem), "a.txt")));
-        Assert.Equal("conteudo b", File.ReadAllText(Path.Combine(destino, "sub", "b.txt")));
+        Assert.Equal("conteudo b", File.ReadAllText(Path.Combine(destino, Path.GetFileName(origem), "sub", "b.txt")));
         Assert.Throws<ZipException>(() => TEZip.Decompress(zip, Path.Combine(destino, "x"), "errada"));
 
         // Uma entrada que sai da pasta de destino é recusada.

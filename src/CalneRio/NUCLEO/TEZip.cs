@@ -238,7 +238,7 @@ namespace CalneRio.NUCLEO
             }
         }
 
-        public static void AddDirectoryFilesToZip(string sourceDirectory, ZipOutputStream zipOutputStream)
+        public static void AddDirectoryFilesToZip(string sourceDirectory, ZipOutputStream zipOutputStream, string pastaAcima = "")
         {
             string[] files = Directory.GetFiles(sourceDirectory);
             
@@ -248,8 +248,9 @@ namespace CalneRio.NUCLEO
                 string nomeArq = System.IO.Path.GetFileName(filePath);
                 string pathSemNomeArq = System.IO.Path.GetDirectoryName(filePath);
 
-                // The entry is the file's own folder name and the file name.
-                entry = new ZipEntry(System.IO.Path.Combine(System.IO.Path.GetFileName(pathSemNomeArq), nomeArq));
+                // The entry is the path of the folders above (none for the compressed folder), the
+                // file's own folder name and the file name, so the folder tree comes back whole.
+                entry = new ZipEntry(System.IO.Path.Combine(pastaAcima, System.IO.Path.GetFileName(pathSemNomeArq), nomeArq));
                 zipOutputStream.PutNextEntry(entry);
 
                 using (FileStream fs = File.OpenRead(filePath))
@@ -266,7 +267,7 @@ namespace CalneRio.NUCLEO
             string[] subDirectories = Directory.GetDirectories(sourceDirectory);
             foreach (string subDirectory in subDirectories)
             {
-                AddDirectoryFilesToZip(subDirectory, zipOutputStream);
+                AddDirectoryFilesToZip(subDirectory, zipOutputStream, System.IO.Path.Combine(pastaAcima, System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(subDirectory))));
             }
         }
 
