@@ -214,13 +214,13 @@ public class Crypt1
 
         try
         {
-            MemoryStream _memStream = new MemoryStream(cryptoTextBytes, 0, cryptoTextBytes.Length);
-            CryptoStream _cryptoStream = new CryptoStream(_memStream, decryptor, CryptoStreamMode.Read);
+            MemoryStream memStream = new MemoryStream(cryptoTextBytes, 0, cryptoTextBytes.Length);
+            CryptoStream cryptoStream = new CryptoStream(memStream, decryptor, CryptoStreamMode.Read);
             // Disposing the reader closes the crypto stream and the memory stream under it.
             using (decryptor)
-            using (StreamReader _streamReader = new StreamReader(_cryptoStream))
+            using (StreamReader streamReader = new StreamReader(cryptoStream))
             {
-                return _streamReader.ReadToEnd();
+                return streamReader.ReadToEnd();
             }
         }
         catch

@@ -100,9 +100,9 @@ namespace CalneRio.NUCLEO{
                 // RestartProgram, so nothing is launched to learn it.
                 string nomeDoProcesso = System.IO.Path.GetFileNameWithoutExtension(nomeComCaminhoArquivoExecutavel);
 
-                Process[] processos2DEbug = Process.GetProcessesByName(nomeDoProcesso);
+                Process[] processos = Process.GetProcessesByName(nomeDoProcesso);
 
-                foreach (var p in processos2DEbug)
+                foreach (var p in processos)
                 {
                     try
                     {
@@ -137,7 +137,7 @@ namespace CalneRio.NUCLEO{
         * */
         public static bool StopProgram(int processId)
         {
-            bool todosOsProcessosNumUnicoDiretorioFinalizados = false;
+            bool processoFinalizado = false;
 
             try
             {
@@ -147,7 +147,7 @@ namespace CalneRio.NUCLEO{
                 // Kill does not wait for the process to exit, so it is waited on, up to 10 s,
                 // before HasExited is read.
                 pr.WaitForExit(10 * 1000);
-                todosOsProcessosNumUnicoDiretorioFinalizados = pr.HasExited;
+                processoFinalizado = pr.HasExited;
 
             }
             catch (Exception e)
@@ -155,7 +155,7 @@ namespace CalneRio.NUCLEO{
                 throw new Exception("Erro! Classe: TEGerenciaProgramasExternos. Método: StopProgram. " + e.Message);
             }
 
-            return todosOsProcessosNumUnicoDiretorioFinalizados;
+            return processoFinalizado;
         }
 
         /** @brief Finaliza completamente um processo e o(s) inicia novamente usando apenas o nome completo com o caminho físico do programa EXECUTÁVEL. 

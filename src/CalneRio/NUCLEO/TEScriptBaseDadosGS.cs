@@ -297,11 +297,11 @@ namespace CalneRio.NUCLEO
                 string nomeComCaminhoDoExecutavelInitDB = Path.GetFullPath(configGs.NomeECaminhoDoExecutavelQueCriaUsuarioPostgreSQL);
                 string nomeSuperPadrao = configGs.NomeSuperUsuarioPadrao;
                 string metodoAutenticacao = configGs.MetodoDeAutenticacao;
-                string codigicacao = configGs.TipoCodificacao;
+                string codificacao = configGs.TipoCodificacao;
 
                 string nomeDiretorioData = Path.GetFullPath(configGs.LocalDaInstalacaoPostgreSQLPastaData);
                 string argumento = string.Format("-U {0} -A {1} -E {2} -D \"{3}\"",
-                    nomeSuperPadrao, metodoAutenticacao, codigicacao, nomeDiretorioData);
+                    nomeSuperPadrao, metodoAutenticacao, codificacao, nomeDiretorioData);
 
                 // Success is whatever the external initdb run reports, and the arguments set the
                 // superuser, the authentication method, the encoding and the data folder.
@@ -330,11 +330,11 @@ namespace CalneRio.NUCLEO
                 string nomeComCaminhoDoExecutavelInitDB = Path.GetFullPath(configGs.NomeECaminhoDoExecutavelQueCriaUsuarioPostgreSQL);
                 string nomeSuperPadrao = configGs.NomeSuperUsuarioPadrao;
                 string metodoAutenticacao = configGs.MetodoDeAutenticacao;
-                string codigicacao = configGs.TipoCodificacao;
+                string codificacao = configGs.TipoCodificacao;
 
                 string nomeDiretorioData = Path.GetFullPath(configGs.LocalDaInstalacaoPostgreSQLPastaData);
                 string argumento = string.Format("-U {0} -A {1} -E {2} -D \"{3}\"",
-                    nomeSuperPadrao, metodoAutenticacao, codigicacao, nomeDiretorioData);
+                    nomeSuperPadrao, metodoAutenticacao, codificacao, nomeDiretorioData);
                 // Same initdb arguments as CriaSuperUsuarioPostgreSQL, but success is judged
                 // afterwards by the files it leaves.
                 TEProcessos.StartProgram(nomeComCaminhoDoExecutavelInitDB, argumento, false);
@@ -450,7 +450,7 @@ namespace CalneRio.NUCLEO
 
                 isValidBool = TEThreadAbrirFormulario.ExecutaProgramaExterno(nomeComCaminhoDoExecutavelPGCTL, argumento);
             }
-            catch (Exception nntt)
+            catch (Exception)
             {
                 throw new Exception("Erro! Classe TEScriptBaseDdosGS. Método CriaERegistraServicoPostgreSQL()");
             }
@@ -472,7 +472,7 @@ namespace CalneRio.NUCLEO
 
                 isValidBool = TEThreadAbrirFormulario.ExecutaProgramaExterno(nomeComCaminhoDoExecutavelPGCTL, argumento);
             }
-            catch (Exception nntt)
+            catch (Exception)
             {
                 throw new Exception("Erro! Classe TEScriptBaseDdosGS. Método ParaOServicoComComandoNetStartPostgreSQL()");
             }
@@ -602,10 +602,10 @@ namespace CalneRio.NUCLEO
                     resultado = true;
                 }
             }
-            catch (Exception notUsed)
+            catch (Exception ex)
             {
                 // The original message is appended so connection or SQL errors stay visible.
-                throw new Exception("Erro! Método: ExisteTablespaceComSuperUsuarioPostgreSQL. " + notUsed.Message);
+                throw new Exception("Erro! Método: ExisteTablespaceComSuperUsuarioPostgreSQL. " + ex.Message);
             }
             return resultado;
 
@@ -637,11 +637,11 @@ namespace CalneRio.NUCLEO
                     resultado = true;
                 }
             }
-            catch (Exception notUsed)
+            catch (Exception ex)
             {
                 // The original message is appended, which includes a failure from the existence
                 // check itself.
-                throw new Exception("Erro! Método: CriaTablespaceComSuperUsuarioPostgreSQL. " + notUsed.Message);
+                throw new Exception("Erro! Método: CriaTablespaceComSuperUsuarioPostgreSQL. " + ex.Message);
             }
             return resultado;
         }

@@ -54,8 +54,8 @@ namespace Evmerio.Nucleo
                     biosInfo.Add("\nTargetOperatingSystem: " + ((UInt16?)wmi["TargetOperatingSystem"]).ToString());
                     biosInfo.Add("\nVersion: " + (string)wmi["Version"]);
 
-                    DateTime Release = ManagementDateTimeConverter.ToDateTime(release);
-                    biosInfo.Add("\nData: " + Release.ToString("dd-MMM-yyyy"));
+                    DateTime dataRelease = ManagementDateTimeConverter.ToDateTime(release);
+                    biosInfo.Add("\nData: " + dataRelease.ToString("dd-MMM-yyyy"));
                 }
 
             }
@@ -154,11 +154,11 @@ namespace Evmerio.Nucleo
             List<string> processorInfo = new List<string>();
             processorInfo.Add("\n\nNOME DO PROCESSADOR....");
 
-            Microsoft.Win32.RegistryKey processor_name = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", Microsoft.Win32.RegistryKeyPermissionCheck.ReadSubTree);
+            Microsoft.Win32.RegistryKey chaveDoProcessador = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", Microsoft.Win32.RegistryKeyPermissionCheck.ReadSubTree);
 
-            if (processor_name?.GetValue("ProcessorNameString") != null)
+            if (chaveDoProcessador?.GetValue("ProcessorNameString") != null)
             {
-                processorInfo.Add(processor_name.GetValue("ProcessorNameString").ToString());
+                processorInfo.Add(chaveDoProcessador.GetValue("ProcessorNameString").ToString());
             }
 
             return processorInfo;
@@ -231,20 +231,20 @@ namespace Evmerio.Nucleo
                 ManagementObjectCollection managementCollection = managementClass.GetInstances();
 
 
-                string MACAddress = string.Empty;
+                string enderecoMac = string.Empty;
                 foreach (ManagementObject managementObject in managementCollection)
                 {
-                    if (MACAddress == String.Empty && (bool)managementObject["IPEnabled"] == true)
+                    if (enderecoMac == String.Empty && (bool)managementObject["IPEnabled"] == true)
                     {
-                        MACAddress = managementObject["MacAddress"].ToString();
+                        enderecoMac = managementObject["MacAddress"].ToString();
                     }
 
                     managementObject.Dispose();
                 }
 
-                MACAddress = MACAddress.Replace(":", " ");
+                enderecoMac = enderecoMac.Replace(":", " ");
 
-                macAddress.Add(MACAddress);
+                macAddress.Add(enderecoMac);
 
             }
             catch (Exception)
