@@ -19,7 +19,6 @@ namespace CalneRio.NUCLEO
 
             System.IO.DriveInfo[] drives;
             StringBuilder retornoLog = new StringBuilder();
-            String[] driversStr;
             String nomeDaUnidade = "";
             String TipoDaUnidade = "";
             String strEspacoLivreProvavel = "";
@@ -28,10 +27,8 @@ namespace CalneRio.NUCLEO
             try
             {
                 drives = System.IO.DriveInfo.GetDrives();
-                driversStr = new string[drives.Length];
                 for (int I = 0; I < drives.Length; I++)
                 {
-                    driversStr[I] = drives[I].Name;
                     // A drive that is not ready, such as an empty optical drive, has no free space to read.
                     if (!drives[I].IsReady)
                         continue;
@@ -369,12 +366,11 @@ namespace CalneRio.NUCLEO
                 return;
             }
 
-            string filePath = pastaOuArquivo;
             // Get the current user
             string currentUser = WindowsIdentity.GetCurrent().Name;
 
             // Get the ACL (Access Control List) for the file
-            FileSecurity fSecurity = File.GetAccessControl(filePath);
+            FileSecurity fSecurity = File.GetAccessControl(pastaOuArquivo);
 
             // Create a new FileSystemAccessRule
             FileSystemAccessRule newRule = new FileSystemAccessRule(currentUser, FileSystemRights.Write, AccessControlType.Allow);
@@ -383,7 +379,7 @@ namespace CalneRio.NUCLEO
             fSecurity.AddAccessRule(newRule);
 
             // Set the new access settings
-            File.SetAccessControl(filePath, fSecurity);
+            File.SetAccessControl(pastaOuArquivo, fSecurity);
         }
     }
 }

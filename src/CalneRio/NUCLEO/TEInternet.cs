@@ -51,13 +51,8 @@ namespace CalneRio.NUCLEO
         public static string ObtemIp()
         {
             IPAddress[] ipAddresses = Dns.GetHostAddresses(Dns.GetHostName());
-            string entrada = "";
-            foreach (IPAddress item in ipAddresses)
-            {
-                entrada += item.ToString() + "\n";
-            }
 
-            // The first address is returned. The entrada string is built but never used.
+            // The first address is returned.
             return ipAddresses[0].ToString();
 
 

@@ -213,7 +213,7 @@ namespace CalneRio.NUCLEO{
                 processoIniciado = new Process();
                 processoIniciado.StartInfo.FileName = System.IO.Path.GetFileName(nomeComCaminhoArquivoExecutavel);
                 processoIniciado.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(nomeComCaminhoArquivoExecutavel);
-                processoIniciado.StartInfo.Arguments = argumentoExecutavel; ;
+                processoIniciado.StartInfo.Arguments = argumentoExecutavel;
 
                 if (programaMaximizado)
                 {

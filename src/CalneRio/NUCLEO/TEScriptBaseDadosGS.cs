@@ -417,10 +417,8 @@ namespace CalneRio.NUCLEO
             try
             {
                 TEConfiguracoesGS configGs = new TEConfiguracoesGS();
-                string nomeComCaminhoDoExecutavelPGCTL = Path.GetFullPath(configGs.NomeECaminhoDoExecutavelQueInstalaOServicoPostgreSQL);
                 nomeDoServico = configGs.NomeDoServicoPostgreSQL;
 
-                string argumento = string.Format("unregister -N \"{0}\"", nomeDoServico);
                 // Removes the service through the services API instead of pg_ctl, with a 10000 ms
                 // timeout.
                 TEServicos.RemoveServico(nomeDoServico, 10000);
@@ -493,7 +491,7 @@ namespace CalneRio.NUCLEO
                 // Connects to the configured local host as the default superuser without a
                 // password argument.
                 string argumento = string.Format("-h {0} -U {1}", nomeLocalHost, nomeSuperPadrao);
-                isValidBool = TEThreadAbrirFormulario.ExecutaProgramaExterno(nomeComCaminhoDoPsql, argumento); ;
+                isValidBool = TEThreadAbrirFormulario.ExecutaProgramaExterno(nomeComCaminhoDoPsql, argumento);
             }
             catch (Exception notUsed)
             {

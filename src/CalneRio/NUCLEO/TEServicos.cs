@@ -239,7 +239,6 @@ namespace CalneRio.NUCLEO
 
         public static string ObtemNomeServicoPorNomeArquivoExecutavel(string nomeCompletoExecutavel, string argumentos, bool maximizado)
         {
-            int processoId = -1;
             string nomeServico = null;
             try
             {
@@ -253,20 +252,6 @@ namespace CalneRio.NUCLEO
             catch(Exception ex)
             {
                 throw new Exception("Erro! Classe: TEProcessos. Método: ObtemNomeServicoPorIdProcesso. " + ex.Message);
-            }
-            finally
-            {
-                // Nothing is launched above, so processoId stays -1, GetProcessById throws, and the
-                // empty catch ignores it: no process is killed.
-                try
-                {
-                    Process p = Process.GetProcessById(processoId);
-                    if(p != null && !p.HasExited)
-                    {
-                        p.Kill();
-                    }
-                }
-                catch{}
             }
 
             return nomeServico;
@@ -381,7 +366,7 @@ namespace CalneRio.NUCLEO
                 return 
                 ServiceController.GetServices()
                 .FirstOrDefault(s => s.ServiceName.Equals(nomeServico, StringComparison.OrdinalIgnoreCase))
-                ?.Status.Equals(ServiceControllerStatus.Running) == true ? true : false;
+                ?.Status.Equals(ServiceControllerStatus.Running) == true;
             }
             catch (Exception)
             {

@@ -449,7 +449,7 @@ namespace CalneRio.NUCLEO
                     // root plus one separator.
                     if(lstArqEDiretorioACompactar[i].Length > caminhoACompactar.Length)
                     {
-                        string nomeArq = lstArqEDiretorioACompactar[i].Substring((int)caminhoACompactar.Length + 1);
+                        string nomeArq = lstArqEDiretorioACompactar[i].Substring(caminhoACompactar.Length + 1);
 
                         // A folder becomes a folder entry named by its path relative to the root,
                         // ending with a separator; a file, with or without an extension, an entry
@@ -493,8 +493,7 @@ namespace CalneRio.NUCLEO
 
         public static void Test(String entrada, String nomeArq)
         {
-            string sourceDir = entrada;
-            DirectoryInfo dirInfo = new DirectoryInfo(sourceDir);
+            DirectoryInfo dirInfo = new DirectoryInfo(entrada);
             using (FileStream fileStream = new FileStream(nomeArq, FileMode.Create))
             using (var archive = new System.IO.Compression.ZipArchive(fileStream, System.IO.Compression.ZipArchiveMode.Create))
             {

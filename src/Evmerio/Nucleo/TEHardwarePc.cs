@@ -287,7 +287,7 @@ namespace Evmerio.Nucleo
 
             try
             {
-                nomeComputador = System.Environment.MachineName.ToString();
+                nomeComputador = System.Environment.MachineName;
             }
             catch (Exception ex)
             {
