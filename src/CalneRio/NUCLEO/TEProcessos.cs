@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.ServiceProcess;
 using System.Linq;
-using System.Management;
 
 namespace CalneRio.NUCLEO{
 

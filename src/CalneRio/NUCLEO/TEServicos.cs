@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Management;
 using System.ServiceProcess;
-using System.Windows.Forms;
 
 namespace CalneRio.NUCLEO
 {
